@@ -389,6 +389,12 @@ public class GameUIMgr : MonoBehaviour
 			else if( Constant.STATUS_WATEING == callBackInsert.getAttErrorCode() )
 			{
 			}
+			else
+			{
+				// A failed write falls back to the local save.
+				callBackInsert = null;
+				BuyResult();
+			}
 		}
 
 		// First-run registration chain, repeated each frame while CreateDB is 0: find the user
@@ -621,7 +627,7 @@ public class GameUIMgr : MonoBehaviour
 
 	/// <summary>
 	/// Runs after a purchase is saved, either from the cloud callback or straight away when
-	/// offline. It expects one wait popup on the stack, but GetGold pushes none.
+	/// offline. It expects one wait popup on the stack, pushed when the purchase started.
 	/// </summary>
 	private void BuyResult()
 	{
@@ -662,6 +668,7 @@ public class GameUIMgr : MonoBehaviour
 	{
 		
 		int	gold			= TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex].Gold;
+		CreateWaitPopup();
 		WaitPopup.state = WaitPopup.STATE.Gold;
 		
 		Constant.Instance.UpdateUser( Constant.Instance.userBP
@@ -1057,9 +1064,9 @@ public class GameUIMgr : MonoBehaviour
 
 				if(TableMgr.item_consumable[g_ConsumableIdx].RecoveryRate == 50)
 				{
-					// Unlike weapons, a rate of 50 sets HP to exactly half even if current HP is
-					// higher. For example, HP 100 becomes 50.
-					TagMgr.AirplaneCtl.hp = TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].HP / 2;
+					// As with weapons, a rate of 50 raises HP to at least half and never lowers it.
+					if(TagMgr.AirplaneCtl.hp < TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].HP / 2)
+						TagMgr.AirplaneCtl.hp = TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].HP / 2;
 				}
 				else
 				{

@@ -183,6 +183,8 @@ public class MainUIMgr : MonoBehaviour {
 			
 			Constant.Instance.UpdateUser (Constant.Instance.userBP, Constant.Instance.userM + addUserM, Constant.Instance.userGold + addUserGold);		
 			
+			CreateWaitPopup();
+			WaitPopup.state = WaitPopup.STATE.Gold;
 			storageService = sp.BuildStorageService();
 			storageService.UpdateDocumentByKeyValue (Constant.Instance.dbName, Constant.Instance.USER_COLLECTION, Constant.Instance.userNameKey, Constant.Instance.userName, Constant.Instance.GetUserStr(), callBackInsert = new StorageResponseInsert());			
 		}
@@ -321,6 +323,7 @@ public class MainUIMgr : MonoBehaviour {
 		//여기선 GoldExchange1_UnitPrice 만 사용
 		int addUserGold = TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx].ItemIndex].Gold;
 
+		CreateWaitPopup();
 		WaitPopup.state = WaitPopup.STATE.Gold;
 		
 		Constant.Instance.UpdateUser (Constant.Instance.userBP, Constant.Instance.userM, Constant.Instance.userGold + addUserGold);
