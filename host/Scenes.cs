@@ -48,9 +48,10 @@ public static class Scenes
 		PopupPrefab(m._Popup);
 		m._WaitPopup.AddComponent<WaitPopup>();
 		m.GoogleIABEventListener.AddComponent<GoogleIABEventListener>();
-		m.allRankLoading.transform.parent = m.allRank.transform;
-		m.nationRankLoading.transform.parent = m.nationRank.transform;
-		m.nationMyRankLoading.transform.parent = m.nationMyRank.transform;
+		Nest(m.store_02, m.UIGrid_G, m.UIGrid_M);
+		Nest(m.allRank, m.allRankLoading);
+		Nest(m.nationRank, m.nationRankLoading);
+		Nest(m.nationMyRank, m.nationMyRankLoading);
 		m.campChoice.AddComponent<CampChoice>().closeBtn = Child(m.campChoice.transform, "closeBtn");
 		m.Profile.AddComponent<Profile>().InputNickName = Child(m.Profile.transform, "InputNickName");
 		m.mainpivot.AddComponent<MainPivot>();
@@ -73,6 +74,7 @@ public static class Scenes
 		GameUIMgr g = game = Root<GameUIMgr>();
 		Transform prefabs = Wire(g, "npcHpGreenBar", "npcHpRedBar");
 		g.Anchor = Child(g.transform, "Anchor").transform;
+		Nest(g.store_02, g.UIGrid_G, g.UIGrid_M);
 		Make<Camera>("Camera", g.transform);
 		PopupPrefab(g._Popup);
 		g._WaitPopup.AddComponent<WaitPopup>();
@@ -127,6 +129,12 @@ public static class Scenes
 		foreach (FieldInfo f in manager.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
 			f.SetValue(manager, Child(f.Name.StartsWith("_") || prefabNames.Contains(f.Name) ? prefabs : manager.transform, f.Name));
 		return prefabs;
+	}
+
+	static void Nest(GameObject parent, params GameObject[] children)
+	{
+		foreach (GameObject child in children)
+			child.transform.parent = parent.transform;
 	}
 
 	static void Off(MonoBehaviour manager, string names)
