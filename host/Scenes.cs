@@ -48,12 +48,13 @@ public static class Scenes
 		PopupPrefab(m._Popup);
 		m._WaitPopup.AddComponent<WaitPopup>();
 		m.GoogleIABEventListener.AddComponent<GoogleIABEventListener>();
+		Nest(m.main, m.PleaseUpdateNewVersion);
 		Nest(m.store_02, m.UIGrid_G, m.UIGrid_M);
 		Nest(m.allRank, m.allRankLoading);
 		Nest(m.nationRank, m.nationRankLoading);
 		Nest(m.nationMyRank, m.nationMyRankLoading);
 		m.campChoice.AddComponent<CampChoice>().closeBtn = Child(m.campChoice.transform, "closeBtn");
-		m.Profile.AddComponent<Profile>().InputNickName = Child(m.Profile.transform, "InputNickName");
+		(m.Profile.AddComponent<Profile>().InputNickName = Child(m.Profile.transform, "InputNickName")).SetActive(false);
 		m.mainpivot.AddComponent<MainPivot>();
 		m.mission_info.AddComponent<MissionInfoCtl>();
 		m.mission_ep.AddComponent<EpisodeCtl>().missions = new int[] { 0, 1, 2, -1, -1 };
@@ -64,7 +65,6 @@ public static class Scenes
 		Make<PushAndroid>("PushAndroid", m.transform);
 		Off(m, "main PleaseUpdateNewVersion mission mission_info mission_ep custom_mission store_01 store_02 UIGrid_G UIGrid_M " +
 			"option Profile Rank allRank nationRank nationMyRank campChoice choice_camp_pop mainpivot w1_b_lobbybackground storepivot w1_b_shopbackground");
-		m.Profile.GetComponent<Profile>().InputNickName.SetActive(false);
 		m.gameObject.SetActive(true);
 	}
 
@@ -107,8 +107,6 @@ public static class Scenes
 		plane.gunAim = Child(plane.transform, "gunAim");
 		plane.w1_plane_dy_smoke02 = Child(plane.transform, "w1_plane_dy_smoke02").transform;
 		Off(g, "store_02 UIGrid_G UIGrid_M GameText Bomb_empty_text rocket_empty_text refresh_empty_text gun_empty_text" + (tutorial ? "" : " tutorial"));
-		foreach (GameObject icon in offer.icons)
-			icon.SetActive(false);
 		g.gameObject.SetActive(true);
 	}
 

@@ -392,7 +392,7 @@ namespace UnityEngine
 	// Not Unity API: the stand-in's frame driver, run by the host in the engine's place.
 	public static class Engine
 	{
-		public const float step = 1f / 30;
+		const float step = 1f / 30;
 		public static Action<string> sceneBuilder;
 		public static bool quitRequested;
 		internal static string levelToLoad;
