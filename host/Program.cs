@@ -59,6 +59,7 @@ public static class Program
 		case "close": Scenes.Popups().Last().SendMessage("Close"); break;
 		case "camp": TagMgr.CampChoice.gameObject.SendMessage("ChoiceCamp" + n); break;
 		case "custom": Scenes.menu.custom_mission.GetComponentInChildren<CustomOnClick>().gameObject.SendMessage("OnClick"); break;
+		case "tutorial": Scenes.game.tutorial.SendMessage("OnClick"); break;
 		case "frames": Run(n - 1); break;
 		case "show": break;
 		default:

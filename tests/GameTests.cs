@@ -118,6 +118,14 @@ public class GameTests
 		s = Do("MissionInfo_StartMission", "TouchScreen_GameStar", "InGame_Pause", "Pause_MainMenu");
 		Assert.Contains("scene=MenuScene active=main", s);
 		Assert.Equal(MainUIMgr.STATE.Main, MainUIMgr.state);
+
+		User.userGroup = 1;
+		s = Do("Statr_GameScene_Tutorial", "TouchScreen_GameStar", "InGame_Pause");
+		Assert.Contains("scene=TutorialCScene", s);
+		Assert.Contains("timeScale=1", s);
+		Assert.Contains("timeScale=0", Do("tutorial", "InGame_Pause"));
+		Assert.Contains("scene=MenuScene active=main", Do("Pause_MainMenu"));
+		Assert.False(MainUIMgr.isTutorial);
 	}
 
 	[Fact]
