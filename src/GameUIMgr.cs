@@ -116,6 +116,8 @@ public class GameUIMgr : MonoBehaviour
 		{
 			Pause_ItemAdd(false); 
 			addItemConsumableInofIdx = -1; 
+			advertise.SetActive(false);
+			itmeBtn.SetActive(true);
 		}
 	}
 	

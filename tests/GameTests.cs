@@ -217,7 +217,10 @@ public class GameTests
 		Assert.True(Plane.isAdhp);
 		Assert.Equal(-1, GameUIMgr.addItemConsumableInofIdx);
 
-		Assert.Contains("time=2", Do("ad 5", "GoogleAdShowVideo", "GoogleAdShowVideo"));
+		s = Do("ad 5", "GoogleAdShowVideo");
+		Assert.Contains("itmeBtn", Active(s));
+		Assert.DoesNotContain("advertise", Active(s));
+		Assert.Contains("time=2", Do("GoogleAdShowVideo"));
 		Assert.InRange(TagMgr.SpotCtl.LimitedTime, 200, 210);
 		Assert.True(Plane.isAdTime);
 	}
