@@ -19,12 +19,11 @@ namespace GoogleMobileAds.Api
 
 	public class Ad
 	{
-		public string adUnitId;
 		protected bool loaded;
 		public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosing, AdClosed, AdLeftApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 
-		public Ad(string adUnitId) { this.adUnitId = adUnitId; }
+		public Ad(string adUnitId) { }
 
 		public void LoadAd(AdRequest request)
 		{

@@ -16,26 +16,20 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 	public class App42Exception : Exception
 	{
-		int httpErrorCode, appErrorCode;
+		int appErrorCode;
 
-		public App42Exception(string message, int httpErrorCode, int appErrorCode) : base(message)
+		public App42Exception(string message, int appErrorCode) : base(message)
 		{
-			this.httpErrorCode = httpErrorCode;
 			this.appErrorCode = appErrorCode;
 		}
 
-		public int GetHttpErrorCode() { return httpErrorCode; }
 		public int GetAppErrorCode() { return appErrorCode; }
 	}
 
 	public class ServiceAPI
 	{
-		public string apiKey, secretKey;
-
 		public ServiceAPI(string apiKey, string secretKey)
 		{
-			this.apiKey = apiKey;
-			this.secretKey = secretKey;
 		}
 
 		public storage.StorageService BuildStorageService() { return new storage.StorageService(); }
@@ -76,7 +70,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 			return data[name].AsObject();
 		}
 
-		internal static App42Exception NotFound(string what) { return new App42Exception(what + " not found", 404, 1404); }
+		internal static App42Exception NotFound(string what) { return new App42Exception(what + " not found", 1404); }
 	}
 }
 
@@ -143,7 +137,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
 			{
 				JsonObject users = Store.Part(data, "users");
 				if (users[userName] != null)
-					throw new App42Exception("User " + userName + " already exists", 409, 1409);
+					throw new App42Exception("User " + userName + " already exists", 1409);
 				users[userName] = new JsonObject { ["password"] = password, ["email"] = emailId };
 				return userName;
 			});
@@ -170,7 +164,8 @@ namespace com.shephertz.app42.paas.sdk.csharp.game
 	}
 }
 
-// The SDK's other namespaces, which the menu names with using: declared, with nothing used in them.
+// The SDK's other namespaces, which the menu names with using: nothing in them is used, but a namespace
+// reaches another assembly only through a type in it.
 namespace com.shephertz.app42.paas.sdk.csharp.email { class Declared { } }
 namespace com.shephertz.app42.paas.sdk.csharp.session { class Declared { } }
 namespace com.shephertz.app42.paas.sdk.csharp.upload { class Declared { } }

@@ -35,18 +35,13 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			GameObject go = obj as GameObject;
-			if (!ReferenceEquals(go, null))
-			{
-				foreach (Transform child in go.transform.children.ToList())
-					Destroy(child.gameObject);
-				go.transform.parent = null;
-				GameObject.all.Remove(go);
-				go.components.ForEach(c => c.destroyed = true);
-			}
-			else
-				((Component)obj).gameObject.components.Remove((Component)obj);
-			obj.destroyed = true;
+			GameObject go = (GameObject)obj;
+			foreach (Transform child in go.transform.children.ToList())
+				Destroy(child.gameObject);
+			go.transform.parent = null;
+			GameObject.all.Remove(go);
+			go.components.ForEach(c => c.destroyed = true);
+			go.destroyed = true;
 		}
 
 		public static void DontDestroyOnLoad(Object obj) { ((GameObject)obj).keep = true; }
@@ -138,7 +133,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 
 		internal Component Copy()
 		{
