@@ -28,9 +28,7 @@ namespace com.shephertz.app42.paas.sdk.csharp
 
 	public class ServiceAPI
 	{
-		public ServiceAPI(string apiKey, string secretKey)
-		{
-		}
+		public ServiceAPI(string apiKey, string secretKey) { }
 
 		public storage.StorageService BuildStorageService() { return new storage.StorageService(); }
 		public user.UserService BuildUserService() { return new user.UserService(); }
