@@ -10,7 +10,8 @@ public class GameTests
 	public void TouchScreenStartsTheFlight()
 	{
 		Start();
-		string s = Do("Main_GoMissionEp", "mission 0", "MissionEp_GoMissionInfo", "MissionInfo_StartMission", "frames 10");
+		Mission();
+		string s = Do("frames 10");
 		Assert.Contains("active=touchScreen,", s);
 		Assert.Contains("hp=100 bomb=7 missile=10 dummy=3 speed=20 time=180", s);
 		Assert.Null(TagMgr.LoadingMgr);
@@ -26,7 +27,8 @@ public class GameTests
 	public void PauseIsRefusedWhereItMustBeAndResumes()
 	{
 		Start();
-		Assert.Contains("timeScale=1", Do("Main_GoMissionEp", "mission 0", "MissionEp_GoMissionInfo", "MissionInfo_StartMission", "InGame_Pause"));
+		Mission();
+		Assert.Contains("timeScale=1", Do("InGame_Pause"));
 		string s = Do("TouchScreen_GameStar", "InGame_BoosterUpPress", "InGame_Pause");
 		Assert.Contains("S_M_G,pause", s);
 		Assert.Contains("timeScale=0 hp=100 bomb=7 missile=10 dummy=3 speed=20", s);

@@ -117,7 +117,7 @@ public class MenuTests
 		Assert.Equal(0, MainPivot.idx);
 		Do("Main_Left");
 		Assert.Equal(4, MainPivot.idx);
-		Do("Main_GoMissionEp", "mission 0", "MissionEp_GoMissionInfo", "MissionInfo_StartMission");
+		Mission();
 		Assert.Equal(4, Plane.tableIndex);
 		Assert.Equal(180, Plane.hp);
 	}

@@ -40,11 +40,18 @@ public static class Play
 		return Program.State();
 	}
 
+	// From the menu into the first mission, up to its touch screen.
+	public static string Mission()
+	{
+		return Do("Main_GoMissionEp", "mission 0", "MissionEp_GoMissionInfo", "MissionInfo_StartMission");
+	}
+
 	// Into the game scene from a new start, past the touch screen.
 	public static string Game()
 	{
 		Start();
-		return Do("Main_GoMissionEp", "mission 0", "MissionEp_GoMissionInfo", "MissionInfo_StartMission", "TouchScreen_GameStar");
+		Mission();
+		return Do("TouchScreen_GameStar");
 	}
 
 	// Typed lines; the state line after the last.
