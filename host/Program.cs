@@ -2,7 +2,6 @@
 // frames through the engine stand-in and turns typed lines into button presses.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program

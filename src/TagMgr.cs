@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // References between the objects of the scenes; each object registers itself in Awake.
 public static class TagMgr
 {
