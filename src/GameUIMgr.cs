@@ -541,34 +541,34 @@ public class GameUIMgr : MonoBehaviour
 
 	public void SetCamDepth(int depth)
 	{
-		camera.depth = (float)depth;
+		camera.depth = depth;
 	}
 
 	
 	public void CreatePopup(int popupidx)
 	{
-		GameObject somePopup = Instantiate(_Popup) as GameObject;
+		GameObject popupObject = Instantiate(_Popup) as GameObject;
 
-		somePopup.transform.parent = Anchor;
-		somePopup.transform.localPosition = Vector3.zero;
-		somePopup.transform.localRotation = Quaternion.identity;
-		somePopup.transform.localScale = Vector3.one;
+		popupObject.transform.parent = Anchor;
+		popupObject.transform.localPosition = Vector3.zero;
+		popupObject.transform.localRotation = Quaternion.identity;
+		popupObject.transform.localScale = Vector3.one;
 
-		Popup popup = somePopup.GetComponent<Popup>();
+		Popup popup = popupObject.GetComponent<Popup>();
 		popup.SetPopup(popupidx);		
 	}
 
 	public void CreateDropItemText(string s)
 	{
-		GameObject t = Instantiate(_DropItemText) as GameObject;
+		GameObject textObject = Instantiate(_DropItemText) as GameObject;
 		
-		t.transform.parent = Anchor;
-		t.transform.localPosition = Vector3.zero;
-		t.transform.localRotation = Quaternion.identity;
-		t.transform.localScale = Vector3.one;
+		textObject.transform.parent = Anchor;
+		textObject.transform.localPosition = Vector3.zero;
+		textObject.transform.localRotation = Quaternion.identity;
+		textObject.transform.localScale = Vector3.one;
 		
-		DropItemText DropItemText = t.GetComponent<DropItemText>();
-		DropItemText.SetText(s);
+		DropItemText dropItemText = textObject.GetComponent<DropItemText>();
+		dropItemText.SetText(s);
 	}
 
 	/// <summary>
@@ -577,14 +577,14 @@ public class GameUIMgr : MonoBehaviour
 	/// </summary>
 	public void CreatePopupIngame(int popupidx)
 	{
-		GameObject somePopup = Instantiate(_PopupIngame) as GameObject;
+		GameObject popupObject = Instantiate(_PopupIngame) as GameObject;
 		
-		somePopup.transform.parent = Anchor;
-		somePopup.transform.localPosition = Vector3.zero;
-		somePopup.transform.localRotation = Quaternion.identity;
-		somePopup.transform.localScale = Vector3.one;
+		popupObject.transform.parent = Anchor;
+		popupObject.transform.localPosition = Vector3.zero;
+		popupObject.transform.localRotation = Quaternion.identity;
+		popupObject.transform.localScale = Vector3.one;
 		
-		PopupIngame popup = somePopup.GetComponent<PopupIngame>();
+		PopupIngame popup = popupObject.GetComponent<PopupIngame>();
 		popup.SetPopup(popupidx);
 
 		popup.itemDes.text = TableMgr.Item_Consumable_Desc(addItemConsumableInofIdx);
@@ -703,7 +703,7 @@ public class GameUIMgr : MonoBehaviour
 		// Gold-to-M exchange rows start at offset 6 of shop_exchange. For example, selection 1
 		// reads row 7.
 		int	price			= TableMgr.shop_exchange[StoreCtl.selectidx + 6].Price_Gold;
-		int mmone			= TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx + 6].ItemIndex].Mmoney;
+		int mmoney			= TableMgr.item_consumable[TableMgr.shop_exchange[StoreCtl.selectidx + 6].ItemIndex].Mmoney;
 
 		// The balance is checked and debited locally first. The cloud copy is then overwritten
 		// with the whole user string, so the local values are the source of truth.
@@ -713,7 +713,7 @@ public class GameUIMgr : MonoBehaviour
 			WaitPopup.state = WaitPopup.STATE.MMoney;
 
 			Constant.Instance.UpdateUser( Constant.Instance.userBP
-			                             ,Constant.Instance.userM + mmone
+			                             ,Constant.Instance.userM + mmoney
 			                             ,Constant.Instance.userGold - price);
 
 			Constant.Instance.CheckConnect();
@@ -736,28 +736,28 @@ public class GameUIMgr : MonoBehaviour
 
 	public void CreateWaitPopup()
 	{
-		GameObject w = Instantiate(_WaitPopup) as GameObject;
+		GameObject waitPopupObject = Instantiate(_WaitPopup) as GameObject;
 		
-		w.transform.parent = Anchor;
-		w.transform.localPosition = Vector3.zero;
-		w.transform.localRotation = Quaternion.identity;
-		w.transform.localScale = Vector3.one;
+		waitPopupObject.transform.parent = Anchor;
+		waitPopupObject.transform.localPosition = Vector3.zero;
+		waitPopupObject.transform.localRotation = Quaternion.identity;
+		waitPopupObject.transform.localScale = Vector3.one;
 		
-		waitPopup.Push(w);		
+		waitPopup.Push(waitPopupObject);		
 	}
 
 	public GameObject CreateNpcHpBar(bool isGreen)
 	{
-		GameObject temp;
-		if(isGreen)	temp = Instantiate(npcHpGreenBar) as GameObject;
-		else		temp = Instantiate(npcHpRedBar) as GameObject;
+		GameObject hpBar;
+		if(isGreen)	hpBar = Instantiate(npcHpGreenBar) as GameObject;
+		else		hpBar = Instantiate(npcHpRedBar) as GameObject;
 
-		temp.transform.parent = npcHP.transform;
-		temp.transform.localPosition = Vector3.zero;
-		temp.transform.localRotation = Quaternion.identity;
-		temp.transform.localScale = Vector3.one;
+		hpBar.transform.parent = npcHP.transform;
+		hpBar.transform.localPosition = Vector3.zero;
+		hpBar.transform.localRotation = Quaternion.identity;
+		hpBar.transform.localScale = Vector3.one;
 
-		return temp;
+		return hpBar;
 	}
 
 	//-------------------------------
@@ -991,10 +991,10 @@ public class GameUIMgr : MonoBehaviour
 	/// </summary>
 	public void Pause_ItemAdd(bool isInGame)
 	{ 
-		int g_ConsumableIdx = addItemConsumableInofIdx; 
+		int consumableIdx = addItemConsumableInofIdx; 
 		if(isInGame)
 		{
-			g_ConsumableIdx = Pause.idx;
+			consumableIdx = Pause.idx;
 		}
 		else
 		{
@@ -1005,14 +1005,14 @@ public class GameUIMgr : MonoBehaviour
 
 		if(Debug.isDebugBuild)
 		{
-			Debug.Log("아이템 구입 인덱스: " + g_ConsumableIdx );
-		    Debug.Log("itemidx : "+ g_ConsumableIdx);
-		    Debug.Log(TableMgr.Item_Consumable_Name(g_ConsumableIdx));
-		    Debug.Log(TableMgr.Item_Consumable_Desc(g_ConsumableIdx));
-			Debug.Log(TableMgr.item_consumable[g_ConsumableIdx].ItemType);
+			Debug.Log("아이템 구입 인덱스: " + consumableIdx );
+		    Debug.Log("itemidx : "+ consumableIdx);
+		    Debug.Log(TableMgr.Item_Consumable_Name(consumableIdx));
+		    Debug.Log(TableMgr.Item_Consumable_Desc(consumableIdx));
+			Debug.Log(TableMgr.item_consumable[consumableIdx].ItemType);
 		}
 
-		switch(TableMgr.item_consumable[g_ConsumableIdx].ItemType)
+		switch(TableMgr.item_consumable[consumableIdx].ItemType)
 		{
 		case 1: // 무기전체 보충
 			{
@@ -1026,16 +1026,16 @@ public class GameUIMgr : MonoBehaviour
 				// A RecoveryRate of 50 raises counts to at least half the load and never lowers
 				// them. For example, with BombLoad 7 the half is 3 by integer division, so 5 bombs
 				// stay 5 and 1 becomes 3. Any other rate refills to the full load.
-				int BombCount = TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].BombLoad / 2;
-				int RocketCount =TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].RocketLoad / 2;
+				int halfBombLoad = TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].BombLoad / 2;
+				int halfRocketLoad =TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].RocketLoad / 2;
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].RecoveryRate == 50)
+				if(TableMgr.item_consumable[consumableIdx].RecoveryRate == 50)
 				{
-					if(TagMgr.AirplaneCtl.bombCnt < BombCount)
-						TagMgr.AirplaneCtl.bombCnt = BombCount;
+					if(TagMgr.AirplaneCtl.bombCnt < halfBombLoad)
+						TagMgr.AirplaneCtl.bombCnt = halfBombLoad;
 
-					if(TagMgr.AirplaneCtl.missileCnt < RocketCount)
-						TagMgr.AirplaneCtl.missileCnt = RocketCount;
+					if(TagMgr.AirplaneCtl.missileCnt < halfRocketLoad)
+						TagMgr.AirplaneCtl.missileCnt = halfRocketLoad;
 				}
 				else
 				{
@@ -1046,9 +1046,9 @@ public class GameUIMgr : MonoBehaviour
 				TagMgr.BtnBomb.Init();
 				TagMgr.BtnMissile.Init();
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex > -1)
+				if(TableMgr.item_consumable[consumableIdx].EffectIndex > -1)
 				{
-					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex, Vector3.zero);
+					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[consumableIdx].EffectIndex, Vector3.zero);
 					if(null != effect)
 					{
 						effect.transform.parent = TagMgr.AirplaneCtl.w1_plane_dy_smoke02;
@@ -1064,7 +1064,7 @@ public class GameUIMgr : MonoBehaviour
 				if(!isInGame)
 					TagMgr.AirplaneCtl.isAdhp = true;
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].RecoveryRate == 50)
+				if(TableMgr.item_consumable[consumableIdx].RecoveryRate == 50)
 				{
 					// As with weapons, a rate of 50 raises HP to at least half and never lowers it.
 					if(TagMgr.AirplaneCtl.hp < TableMgr.fighter[TagMgr.AirplaneCtl.tableIndex].HP / 2)
@@ -1076,9 +1076,9 @@ public class GameUIMgr : MonoBehaviour
 				}
 				TagMgr.AirPlaneHP.Init();
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex > -1)
+				if(TableMgr.item_consumable[consumableIdx].EffectIndex > -1)
 				{
-					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex, Vector3.zero);
+					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[consumableIdx].EffectIndex, Vector3.zero);
 					if(null != effect)
 					{
 						effect.transform.parent = TagMgr.AirplaneCtl.w1_plane_dy_smoke02;
@@ -1099,13 +1099,13 @@ public class GameUIMgr : MonoBehaviour
 
 				// The shield length comes from the item's ServiceTime. It is stored before
 				// StartAvoidability so the timer reads the new value.
-				TagMgr.AirplaneCtl.AvoidabilityTimeBackup = TableMgr.item_consumable[g_ConsumableIdx].ServiceTime;
+				TagMgr.AirplaneCtl.AvoidabilityTimeBackup = TableMgr.item_consumable[consumableIdx].ServiceTime;
 				TagMgr.AirplaneCtl.StartAvoidability();
 				TagMgr.AirplaneCtl.CreateAvoidabilityEffect();
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex > -1)
+				if(TableMgr.item_consumable[consumableIdx].EffectIndex > -1)
 				{
-					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex, Vector3.zero);
+					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[consumableIdx].EffectIndex, Vector3.zero);
 					if(null != effect)
 					{
 						effect.transform.parent = TagMgr.AirplaneCtl.w1_plane_dy_smoke02;
@@ -1123,9 +1123,9 @@ public class GameUIMgr : MonoBehaviour
 
 				TagMgr.BtnDummy.Init();
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex > -1)
+				if(TableMgr.item_consumable[consumableIdx].EffectIndex > -1)
 				{
-					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex, Vector3.zero);
+					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[consumableIdx].EffectIndex, Vector3.zero);
 					if(null != effect)
 					{
 						effect.transform.parent = TagMgr.AirplaneCtl.w1_plane_dy_smoke02;
@@ -1142,11 +1142,11 @@ public class GameUIMgr : MonoBehaviour
 
 				// Adds time on top of what remains, so stacked items extend the limit instead of
 				// resetting it.
-				TagMgr.SpotCtl.LimitedTime += TableMgr.item_consumable[g_ConsumableIdx].ServiceTime;
+				TagMgr.SpotCtl.LimitedTime += TableMgr.item_consumable[consumableIdx].ServiceTime;
 
-				if(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex > -1)
+				if(TableMgr.item_consumable[consumableIdx].EffectIndex > -1)
 				{
-					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[g_ConsumableIdx].EffectIndex, Vector3.zero);
+					GameObject effect = TagMgr.EffectMgr.Create(TableMgr.item_consumable[consumableIdx].EffectIndex, Vector3.zero);
 					if(null != effect)
 					{
 						effect.transform.parent = TagMgr.AirplaneCtl.w1_plane_dy_smoke02;
