@@ -272,50 +272,50 @@ public class MainUIMgr : MonoBehaviour {
 		
 	public GameObject CreatePopup(int popupidx)
 	{
-		GameObject Popup = (GameObject)GameObject.Instantiate (_Popup);
-		Popup.transform.parent = Anchor;
-		Popup.transform.localPosition = Vector3.zero;
-		Popup.transform.localRotation = Quaternion.identity;
-		Popup.transform.localScale = Vector3.one;
-		if(WaitPopup.state == global::WaitPopup.STATE.Exit)
+		GameObject popupObject = (GameObject)GameObject.Instantiate (_Popup);
+		popupObject.transform.parent = Anchor;
+		popupObject.transform.localPosition = Vector3.zero;
+		popupObject.transform.localRotation = Quaternion.identity;
+		popupObject.transform.localScale = Vector3.one;
+		if(WaitPopup.state == WaitPopup.STATE.Exit)
 		{
-			Popup.GetComponent<UIPanel>().depth = 1000;
+			popupObject.GetComponent<UIPanel>().depth = 1000;
 		}
 		
-		Popup popup = Popup.GetComponent<Popup>();
+		Popup popup = popupObject.GetComponent<Popup>();
 		popup.SetPopup(popupidx);
 		
-		return Popup;
+		return popupObject;
 	}
 	
 	public GameObject CreatePopup(string str)
 	{
-		GameObject Popup = (GameObject)GameObject.Instantiate (_Popup);
-		Popup.transform.parent = Anchor;
-		Popup.transform.localPosition = Vector3.zero;
-		Popup.transform.localRotation = Quaternion.identity;
-		Popup.transform.localScale = Vector3.one;
-		if(WaitPopup.state == global::WaitPopup.STATE.Exit)
+		GameObject popupObject = (GameObject)GameObject.Instantiate (_Popup);
+		popupObject.transform.parent = Anchor;
+		popupObject.transform.localPosition = Vector3.zero;
+		popupObject.transform.localRotation = Quaternion.identity;
+		popupObject.transform.localScale = Vector3.one;
+		if(WaitPopup.state == WaitPopup.STATE.Exit)
 		{
-			Popup.GetComponent<UIPanel>().depth = 1000;
+			popupObject.GetComponent<UIPanel>().depth = 1000;
 		}
 		
-		Popup popup = Popup.GetComponent<Popup>();
+		Popup popup = popupObject.GetComponent<Popup>();
 		popup.SetPopup(0);
 		popup.SetText(str);
 		
-		return Popup;
+		return popupObject;
 	}
 	
 	public void CreateWaitPopup()
 	{
-		GameObject WaitPopup = (GameObject)GameObject.Instantiate (_WaitPopup);
-		WaitPopup.transform.parent = Anchor;
-		WaitPopup.transform.localPosition = Vector3.zero;
-		WaitPopup.transform.localRotation = Quaternion.identity;
-		WaitPopup.transform.localScale = Vector3.one;
+		GameObject waitPopupObject = (GameObject)GameObject.Instantiate (_WaitPopup);
+		waitPopupObject.transform.parent = Anchor;
+		waitPopupObject.transform.localPosition = Vector3.zero;
+		waitPopupObject.transform.localRotation = Quaternion.identity;
+		waitPopupObject.transform.localScale = Vector3.one;
 		
-		waitPopup.Push(WaitPopup);
+		waitPopup.Push(waitPopupObject);
 	}
 	
 	public void GetGold()
